@@ -3,7 +3,7 @@ using System.Collections;
 
 public class DoNotDestroy : MonoBehaviour
 {
-	void Awak ()
+	void Awake ()
 	{
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
