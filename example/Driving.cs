@@ -137,11 +137,12 @@ static class Driving {
 		return root;
 	}
 
+	// Four points a segment: anchor, control, anchor, control.
 	static readonly Vector2[][] routes = {
-		new[]{ new Vector2(0, 0), new Vector2(100, 200), new Vector2(300, 200), new Vector2(400, 0),
-			new Vector2(400, 0), new Vector2(300, -200), new Vector2(100, -200), new Vector2(0, 0) },
-		new[]{ new Vector2(-300, -100), new Vector2(-300, 200), new Vector2(300, 200), new Vector2(300, -100) },
-		new[]{ new Vector2(-200, 0), new Vector2(0, 300), new Vector2(0, -300), new Vector2(200, 0) },
+		new[]{ new Vector2(0, 0), new Vector2(100, 200), new Vector2(400, 0), new Vector2(300, 200),
+			new Vector2(400, 0), new Vector2(300, -200), new Vector2(0, 0), new Vector2(100, -200) },
+		new[]{ new Vector2(-300, -100), new Vector2(-300, 200), new Vector2(300, -100), new Vector2(300, 200) },
+		new[]{ new Vector2(-200, 0), new Vector2(0, 300), new Vector2(200, 0), new Vector2(0, -300) },
 	};
 
 	static GameObject Path (){

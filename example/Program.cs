@@ -35,7 +35,7 @@ static class Program {
 			Console.WriteLine("no object " + (a.Length > 1 ? a[1] : ""));
 			return;
 		}
-		Vector3 at = a.Length > 3 ? new Vector3(F(a[2]), F(a[3]), 0) : Vector3.zero;
+		Vector3 at = a.Length > 3 && a[0] != "send" ? new Vector3(F(a[2]), F(a[3]), 0) : Vector3.zero;
 		switch(a[0]){
 		case "tap":
 			UICamera.Press(go, at);

@@ -144,7 +144,7 @@ namespace UnityEngine {
 
 	public static class Debug {
 		static string Text (object o){
-			return o is Exception e ? e.ToString() : o + "";
+			return o is Exception e ? e.GetType().FullName + ": " + e.Message : o + "";
 		}
 
 		public static void Log (object message){ Console.WriteLine("log: " + Text(message)); }
