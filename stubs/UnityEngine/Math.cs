@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's math types, with the engine's own definitions.
 using System;
-using System.Globalization;
 
 namespace UnityEngine {
 	public struct Vector2 {
@@ -96,10 +95,6 @@ namespace UnityEngine {
 		// The engine turns about z, then x, then y.
 		public static Quaternion Euler (Vector3 e){
 			return AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, new Vector3(1, 0, 0)) * AngleAxis(e.z, Vector3.forward);
-		}
-
-		public static Quaternion Euler (float x, float y, float z){
-			return Euler(new Vector3(x, y, z));
 		}
 
 		public static Quaternion Inverse (Quaternion q){

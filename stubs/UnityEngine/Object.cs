@@ -75,15 +75,8 @@ namespace UnityEngine {
 			AddComponentInternal(typeof(Transform));
 		}
 
-		public GameObject () : this("New Game Object"){
-		}
-
 		public Transform transform {
 			get { return (Transform)components[0]; }
-		}
-
-		public GameObject gameObject {
-			get { return this; }
 		}
 
 		public bool active {
@@ -184,7 +177,6 @@ namespace UnityEngine {
 		}
 
 		public Transform transform { get { return gameObject.transform; } }
-		public AudioSource audio { get { return gameObject.audio; } }
 		public Camera camera { get { return gameObject.camera; } }
 		public Collider collider { get { return gameObject.collider; } }
 		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
@@ -282,7 +274,7 @@ namespace UnityEngine {
 				building = null;
 			}
 			foreach(GameObject g in made)
-				if(g.transform.parent == null) Refresh(g);
+				Refresh(g);
 		}
 
 		static MethodInfo[] Methods (Type type, string name){

@@ -29,10 +29,8 @@ namespace UnityEngine {
 		internal override bool done { get { return finished; } }
 	}
 
+	// Levels are built at once, so an operation is done when it is returned.
 	public class AsyncOperation : YieldInstruction {
-		internal bool isDone = true;
-
-		internal override bool done { get { return isDone; } }
 	}
 
 	public static class Player {
