@@ -136,13 +136,20 @@ static class Scenes {
 	}
 
 	static GameObject Bettery (string name){
-		GameObject root = Button(name, null, 0, 0, 640);
+		GameObject root = Overlay(name);
 		Add<CloseMe>(root);
 		return root;
 	}
 
+	// A full-screen overlay in front of the screen, clear of the routes' trigger boxes.
+	static GameObject Overlay (string name){
+		GameObject root = Button(name, null, 0, 0, 640);
+		root.transform.localPosition = new Vector3(0, 0, -10);
+		return root;
+	}
+
 	static GameObject Help (){
-		GameObject root = Button("help", null, 0, 0, 640);
+		GameObject root = Overlay("help");
 		HelpLogic help = Add<HelpLogic>(root);
 		help.Pages = new[]{ Obj("helpPage1", root), Obj("helpPage2", root) };
 		help.Pages[1].active = false;
