@@ -19,8 +19,9 @@ static class Driving {
 		GameObject record = Button("record", root, 0, 200, 200);
 		RecordPanel panel = Add<RecordPanel>(record);
 		GameObject throttle = Button("throttle", root, side * 400, -200, 400);
-		Add<UISlider>(throttle).vertical = true;
-		throttle.GetComponent<UISlider>().length = 200;
+		UISlider slider = Add<UISlider>(throttle);
+		slider.vertical = true;
+		slider.length = 200;
 		ThrottleControl throttleControl = Add<ThrottleControl>(throttle);
 		throttleControl.recordPanel = panel;
 		throttleControl.resetSpeed = 1;

@@ -83,7 +83,7 @@ static class Program {
 		if(go.GetComponent<UITexture>() is UITexture tex) s += " uvRect " + tex.uvRect;
 		if(go.GetComponent<MeshFilter>() is MeshFilter mf) s += " uv " + mf.sharedMesh.uv[0];
 		if(go.GetComponent<Renderer>() is Renderer r) s += " texture " + (r.material.mainTexture ? r.material.mainTexture.name : "none") + " color " + r.material.color;
-		if(t.childCount > 0) s += " children " + string.Join(",", Under(t).Where(c => c.parent == t).Select(c => c.name));
+		if(t.childCount > 0) s += " children " + string.Join(",", Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).name));
 		Console.WriteLine(s);
 	}
 }
