@@ -22,11 +22,12 @@ public class StartTests {
 	public void HomeButtonShrinksHomeThenShowsItsPanelAndTheWarningButtonClosesOnlyWhenPaired (){
 		string[] lines = Host.Run(Host.Folder(Host.HelpSeen),
 			"wait 6;tap warningOk;wait 2;show warningEn(Clone);pair on;tap warningOk;wait 0.1;show warningEn(Clone);"
-			+ "tap joystick;wait 0.3;show joystick;wait 0.5;show homeBg;wait 1;show home(Clone);show joystickMode_L(Clone)");
+			+ "tap joystick;wait 0.3;show joystick;tap guide;show guidePanel;wait 0.5;show homeBg;wait 1;show home(Clone);show joystickMode_L(Clone)");
 		Assert.StartsWith("warningEn(Clone): active", lines.Show("warningEn(Clone)"));
 		Assert.Equal("no object warningEn(Clone)", lines.Show("warningEn(Clone)", 2));
 		Assert.Contains("sound: panel", lines.After("wait 0.3"));
 		Assert.InRange(lines.Show("joystick").Number("scale"), 0, 0.9f);
+		Assert.StartsWith("guidePanel: inactive", lines.Show("guidePanel"));
 		Assert.InRange(lines.Show("homeBg").Number("alpha"), -1, 0.99f);
 		Assert.Equal("no object home(Clone)", lines.Show("home(Clone)"));
 		Assert.StartsWith("joystickMode_L(Clone): active", lines.Show("joystickMode_L(Clone)"));

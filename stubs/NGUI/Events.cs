@@ -7,8 +7,9 @@ public class UICamera : MonoBehaviour {
 	static Vector3 touchPoint;
 	static bool dragged;
 
+	// A touch reaches an object only through its enabled collider.
 	static void Send (GameObject go, string message, object arg){
-		Scene.Send(go, message, arg, false);
+		if(go.collider && go.collider.enabled) Scene.Send(go, message, arg, false);
 	}
 
 	static void Hit (GameObject go, Vector3 local){
