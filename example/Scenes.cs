@@ -5,6 +5,8 @@ using static Build;
 // The host's scenes, level and bundles: only the objects and fields the scripts look up.
 static class Scenes {
 	public static void Register (){
+		// The project settings: MotorControl runs after the default, so a beep is recorded before it is cleared.
+		Player.executionOrder[typeof(MotorControl)] = 100;
 		Player.levels["main"] = MainLevel;
 		Player.bundles["main.unity3d"] = () => null;
 		Player.bundles["share.unity3d"] = () => null;

@@ -32,10 +32,12 @@ public class DrivingTests {
 	public void RecordPlaysTheSameCommandsBackAndAHeldReleaseErasesAndASlotLastsAcrossStarts (){
 		string folder = Host.Folder(Host.HelpSeen);
 		string[] first = Host.Run(folder, "pair on;wait 6;tap joystick;wait 2;press record;drag record 30 0;release record;tap record;"
-			+ "press throttle 0 50;wait 0.5;release throttle;tap record;wait 2;tap record;wait 1");
+			+ "press throttle 0 50;wait 0.5;tap horn;wait 0.1;release throttle;tap record;wait 2;tap record;wait 1");
 		Assert.Equal(new[]{ "log: record:0", "log: end record:0" }, first.Where(l => l.Contains("record:")));
-		string[] played = first.After("tap record", 3).Concat(first.After("wait 1")).Where(l => l.StartsWith("car: Run")).ToArray();
+		string[] replay = first.After("tap record", 3).Concat(first.After("wait 1")).ToArray();
+		string[] played = replay.Where(l => l.StartsWith("car: Run")).ToArray();
 		Assert.Equal("car: Run -0.50 Stop", played[0]);
+		Assert.Single(replay, "sound: horn");
 		Assert.Contains("log: end play:0", first.After("wait 1"));
 		string[] second = Host.Run(folder, "wait 6;tap joystick;wait 2;press record;drag record 30 0;release record;wait 0.1;show recordIcon;"
 			+ "press record;wait 2.2;release record;wait 0.1;show recordIcon");

@@ -36,6 +36,8 @@ namespace UnityEngine {
 	public static class Player {
 		public static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		public static readonly Dictionary<string, Func<GameObject>> bundles = new Dictionary<string, Func<GameObject>>();
+		// The project's Script Execution Order: a type not named runs at 0, in creation order; higher runs later.
+		public static readonly Dictionary<Type, int> executionOrder = new Dictionary<Type, int>();
 		internal static List<GameObject> newAssets;
 		internal static int frame;
 		static float fixedTime;
@@ -72,7 +74,7 @@ namespace UnityEngine {
 
 		// Start comes once, before a behaviour's first other call.
 		static void Each (string message){
-			foreach(Behaviour b in Scene.LiveBehaviours()){
+			foreach(Behaviour b in Scene.LiveBehaviours().OrderBy(b => executionOrder.GetValueOrDefault(b.GetType()))){
 				if(b.live && !b.started){
 					b.started = true;
 					Scene.Call(b, "Start", null);
