@@ -125,6 +125,8 @@ static class Scenes {
 		setting.btResetHelp = Button("resetHelp", root, 0, -100);
 		setting.btSupport = Button("support", root, -100, -200);
 		setting.btEmail = Button("email", root, 100, -200);
+		setting.SupportUrl = "https://support.example.com/car";
+		setting.Email = "support@example.com";
 		return root;
 	}
 

@@ -96,8 +96,10 @@ public class Setting : MonoBehaviour
 			Destroy(gameObject);
 		};
 		UIEventListener.Get(btSupport).onClick += delegate(GameObject go) {
+			Application.OpenURL(SupportUrl);
 		};
 		UIEventListener.Get(btEmail).onClick += delegate(GameObject go) {
+			Application.OpenURL("mailto:" + Email);
 		};
 	}
 	

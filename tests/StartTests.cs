@@ -51,8 +51,9 @@ public class StartTests {
 	[Fact]
 	public void SettingsSilenceSoundPickTheThrottleSideAndResetHelpAcrossStarts (){
 		string folder = Host.Folder(Host.HelpSeen);
-		string[] first = Host.Run(folder, "pair on;wait 6;tap setting;wait 0.5;tap sound;tap throttleSide;tap resetHelp;wait 0.5;show help(Clone);"
+		string[] first = Host.Run(folder, "pair on;wait 6;tap setting;wait 0.5;tap support;tap email;tap sound;tap throttleSide;tap resetHelp;wait 0.5;show help(Clone);"
 			+ "tap help(Clone);tap help(Clone);tap joystick;wait 2;tap horn;wait 0.5;show joystickMode_R(Clone)");
+		Assert.Equal(new[]{ "url: https://support.example.com/car", "url: mailto:support@example.com" }, first.Where(l => l.StartsWith("url:")));
 		Assert.StartsWith("help(Clone): active", first.Show("help(Clone)"));
 		Assert.StartsWith("joystickMode_R(Clone): active", first.Show("joystickMode_R(Clone)"));
 		Assert.DoesNotContain(first.SkipWhile(l => l != "> tap sound"), l => l.StartsWith("sound:"));

@@ -44,6 +44,11 @@ namespace UnityEngine {
 				Debug.LogError("level " + name + " not found");
 			return new AsyncOperation();
 		}
+
+		// The phone hands the address to its browser or mail app, which this host does not have.
+		public static void OpenURL (string url){
+			Console.WriteLine("url: " + url);
+		}
 	}
 
 	public class WWW : YieldInstruction {
@@ -97,6 +102,11 @@ namespace UnityEngine {
 
 		public static AsyncOperation UnloadUnusedAssets (){
 			return new AsyncOperation();
+		}
+
+		// The phone hands the address to its browser or mail app, which this host does not have.
+		public static void OpenURL (string url){
+			Console.WriteLine("url: " + url);
 		}
 	}
 
