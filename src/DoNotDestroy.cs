@@ -49,7 +49,12 @@ public class DoNotDestroy : MonoBehaviour
 	
 	void Update ()
 	{
-		
+		// 20 is the low-battery level.
+		if (PanelManage.activedPanel && !PanelManage.isActiving && bettery < 20 && !betteryHit)
+		{
+			betteryHit = true;
+			PanelManage.ShowPanel("bettery");
+		}
 	}
 	
 	private static bool betteryHit;

@@ -73,10 +73,14 @@ public class StartTests {
 
 	[Fact]
 	public void TiltPastTheThresholdFlipsLandscapeAtMostOnceASecondAndBatteryMessagesAreTaken (){
-		string[] lines = Host.Run(Host.Folder(Host.HelpSeen), "tilt 0 1 0;wait 2;tilt 0 0 -1;wait 2;send core OnBettery a#b#250;send core OnBettery bad");
+		string[] lines = Host.Run(Host.Folder(Host.HelpSeen), "tilt 0 1 0;wait 2;tilt 0 0 -1;wait 2;send core OnBettery a#b#250;send core OnBettery bad;"
+			+ "wait 3;show betteryEn(Clone);send core OnBettery 1#2#5;wait 1;show betteryEn(Clone);tap betteryEn(Clone);wait 1;show betteryEn(Clone)");
 		Assert.Equal(new[]{ "screen: LandscapeRight", "screen: LandscapeLeft" }, lines.After("wait 2").Where(l => l.StartsWith("screen:")));
 		Assert.DoesNotContain(lines.After("wait 2", 2), l => l.StartsWith("screen:"));
 		Assert.Empty(lines.After("send core OnBettery a#b#250").Concat(lines.After("send core OnBettery bad")));
+		Assert.Equal("no object betteryEn(Clone)", lines.Show("betteryEn(Clone)"));
+		Assert.StartsWith("betteryEn(Clone): active", lines.Show("betteryEn(Clone)", 2));
+		Assert.Equal("no object betteryEn(Clone)", lines.Show("betteryEn(Clone)", 3));
 	}
 
 	[Fact]
