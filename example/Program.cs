@@ -23,6 +23,10 @@ static class Program {
 		GameObject go = a.Length > 1 ? GameObject.Find(a[1]) : null;
 		switch(a[0]){
 		case "wait": Player.Run(F(a[1])); return;
+		case "screen":
+			Screen.width = int.Parse(a[1]);
+			Screen.height = int.Parse(a[2]);
+			return;
 		case "tilt": Input.acceleration = new Vector3(F(a[1]), F(a[2]), F(a[3])); return;
 		case "pair": CarApi.isPaired = a[1] == "on"; return;
 		case "connect": CarApi.isConnected = a[1] == "on"; return;
@@ -82,6 +86,10 @@ static class Program {
 		if(go.GetComponent<UIWidget>() is UIWidget w) s += " widget " + (w.enabled ? "shown" : "hidden") + " alpha " + w.alpha.ToString("F2");
 		if(go.GetComponent<UITexture>() is UITexture tex) s += " uvRect " + tex.uvRect;
 		if(go.GetComponent<MeshFilter>() is MeshFilter mf) s += " uv " + mf.sharedMesh.uv[0];
+		if(go.GetComponent<UIRoot>() is UIRoot root) s += " manualHeight " + root.manualHeight;
+		if(go.GetComponent<Camera>() is Camera cam) s += " rect " + cam.rect + " size " + cam.orthographicSize.ToString("F2");
+		if(go.GetComponent<GUITexture>() is GUITexture gui) s += " pixelInset " + gui.pixelInset;
+		if(go.GetComponent<AudioSource>() is AudioSource audio) s += " pitch " + audio.pitch.ToString("F2") + " volume " + audio.volume.ToString("F2");
 		if(go.GetComponent<Renderer>() is Renderer r) s += " texture " + (r.material.mainTexture ? r.material.mainTexture.name : "none") + " color " + r.material.color;
 		if(t.childCount > 0) s += " children " + string.Join(",", Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).name));
 		Console.WriteLine(s);

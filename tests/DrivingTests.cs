@@ -14,8 +14,10 @@ public class DrivingTests {
 
 	[Fact]
 	public void EnginePlaysItsStartThenItsLoopAndItsStopOnLeavingAndTheHornSounds (){
-		string[] lines = Run("joystick", "wait 1;tap horn;wait 0.1;tap back;wait 1");
+		string[] lines = Run("joystick", "wait 1;press throttle 0 150;wait 0.5;show MotorControl;release throttle;wait 2;show MotorControl;tap horn;wait 0.1;tap back;wait 1");
 		Assert.Equal(new[]{ "sound: start", "sound: engine" }, lines.Where(l => l == "sound: start" || l == "sound: engine"));
+		Assert.InRange(lines.Show("MotorControl").Number("pitch"), 1.1f, 2);
+		Assert.Equal(1, lines.Show("MotorControl", 2).Number("pitch"));
 		Assert.Contains("sound: horn", lines.After("wait 0.1"));
 		Assert.Contains("sound: off", lines.After("wait 1", 2));
 	}

@@ -84,6 +84,16 @@ public class StartTests {
 	}
 
 	[Fact]
+	public void ScreenFitSetsTheUiHeightWithItsFloorAndTheUiCameraRect (){
+		string[] lines = Host.Run(Host.Folder(Host.HelpSeen),
+			"wait 6;screen 1024 768;wait 0.1;show PanelRoot;show UICamera;screen 1136 640;wait 0.1;show PanelRoot;show UICamera");
+		Assert.Equal(720, lines.Show("PanelRoot").Number("manualHeight"));
+		Assert.Contains("rect (x:-0.06, y:0.00, width:1.12, height:1.00) size 1.00", lines.Show("UICamera"));
+		Assert.Equal(640, lines.Show("PanelRoot", 2).Number("manualHeight"));
+		Assert.Contains("rect (x:0.08, y:0.00, width:0.85, height:1.00) size 1.00", lines.Show("UICamera", 2));
+	}
+
+	[Fact]
 	public void TestSceneSendsItsCarCommandJumpsToJoystickDrawsGizmosAndDragsACurvePoint (){
 		string[] lines = Host.Run(Host.Folder(Host.HelpSeen),
 			"wait 3;show joystickMode_L(Clone);send gizmos OnDrawGizmos;mouse point1 200 400;mouse point1 480 320;show point1", "--test");
