@@ -8,6 +8,7 @@ public class StartTests {
 	public void StartInitsTheCarWarnsWhenUnpairedThenShowsHomeWithHelpOnTheFirstStartOnly (){
 		string folder = Host.Folder();
 		string[] first = Host.Run(folder, "wait 1.2;show warningEn(Clone);wait 2;show warningEn(Clone);wait 3;show home(Clone);show help(Clone)");
+		Assert.Single(first, "screen: sleepTimeout -1");
 		Assert.Equal("car: Init", first.After("wait 1.2")[1]);
 		Assert.InRange(first.Show("warningEn(Clone)").Number("pos", 1), 100, 640);
 		Assert.Equal(0, first.Show("warningEn(Clone)", 2).Number("pos", 1));
@@ -98,6 +99,7 @@ public class StartTests {
 		string[] lines = Host.Run(Host.Folder(Host.HelpSeen),
 			"wait 3;show joystickMode_L(Clone);send gizmos OnDrawGizmos;mouse point1 200 400;mouse point1 480 320;show point1", "--test");
 		Assert.Contains("car: Run 128.00 E", lines);
+		Assert.Single(lines, "screen: sleepTimeout -1");
 		Assert.StartsWith("joystickMode_L(Clone): active", lines.Show("joystickMode_L(Clone)"));
 		Assert.Equal(new[]{
 			"line: (0.00, 0.00, 0.00) to (3.00, 0.00, 0.00) RGBA(0.000, 0.000, 1.000, 1.000)",

@@ -20,8 +20,17 @@ namespace UnityEngine {
 	}
 
 	public static class Screen {
-		public static int width = 960, height = 640, sleepTimeout;
+		public static int width = 960, height = 640;
+		static int _sleepTimeout;
 		static ScreenOrientation _orientation = ScreenOrientation.LandscapeLeft;
+
+		public static int sleepTimeout {
+			get { return _sleepTimeout; }
+			set {
+				if(_sleepTimeout != value) Console.WriteLine("screen: sleepTimeout " + value);
+				_sleepTimeout = value;
+			}
+		}
 
 		public static ScreenOrientation orientation {
 			get { return _orientation; }
