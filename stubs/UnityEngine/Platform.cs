@@ -112,11 +112,6 @@ namespace UnityEngine {
 		public static AsyncOperation UnloadUnusedAssets (){
 			return new AsyncOperation();
 		}
-
-		// The phone hands the address to its browser or mail app, which this host does not have.
-		public static void OpenURL (string url){
-			Console.WriteLine("url: " + url);
-		}
 	}
 
 	// Keeps its keys in a text file, one "key<TAB>value" a line, so they last between starts.
