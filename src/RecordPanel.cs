@@ -248,7 +248,7 @@ public class RecordPanel : MonoBehaviour {
 			float[] rw = wheelRecords[index];
 			for (int i = 0; i < size; i++)
 			{
-				sb.Append(rw[i]).Append(',');
+				sb.Append(rw[i].ToString(System.Globalization.CultureInfo.InvariantCulture)).Append(',');
 			}
 			sb.Remove(sb.Length-1, 1);
 			PlayerPrefs.SetString("RecordWheel_"+index, sb.ToString());
@@ -257,7 +257,7 @@ public class RecordPanel : MonoBehaviour {
 			float[] rs = speedRecords[index];
 			for (int i = 0; i < size; i++)
 			{
-				sbs.Append(rs[i]).Append(',');
+				sbs.Append(rs[i].ToString(System.Globalization.CultureInfo.InvariantCulture)).Append(',');
 			}
 			sbs.Remove(sbs.Length-1, 1);
 			PlayerPrefs.SetString("RecordSpeed_"+index, sbs.ToString());
@@ -307,8 +307,8 @@ public class RecordPanel : MonoBehaviour {
 					recordSize[i] = leng;
 					for (int j = 0; j < leng; j++)
 					{
-						wheelRecords[i][j] = float.Parse(wheelss[j]);
-						speedRecords[i][j] = float.Parse(speedss[j]);
+						wheelRecords[i][j] = float.Parse(wheelss[j], System.Globalization.CultureInfo.InvariantCulture);
+						speedRecords[i][j] = float.Parse(speedss[j], System.Globalization.CultureInfo.InvariantCulture);
 						hornRecords[i][j] = bool.Parse(hornss[j]);
 					}
 				} else {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -26,6 +27,41 @@ public class RuleTests : IDisposable {
 		Player.Build(() => new GameObject("core").AddComponent<DoNotDestroy>());
 		Player.Frame();
 		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+	}
+
+	[Fact]
+	public void ARecordSavedUnderACommaDecimalLocaleLoadsAgain (){
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = comma;
+		try {
+			RecordPanel Joystick (){
+				RecordPanel panel = new GameObject("record").AddComponent<RecordPanel>();
+				panel.icon = new GameObject("icon").AddComponent<UISprite>();
+				GameObject throttle = new GameObject("throttle");
+				throttle.AddComponent<UISlider>();
+				panel.throttleCtr = throttle.AddComponent<ThrottleControl>();
+				panel.throttleCtr.recordPanel = panel;
+				panel.wheelCtr = new GameObject("wheel").AddComponent<WheelControl>();
+				panel.wheelCtr.recordPanel = panel;
+				panel.wheelCtr.maxAngle = 90;
+				return panel;
+			}
+			RecordPanel first = null, second = null;
+			Player.Build(() => first = Joystick());
+			first.BeginRecord(0);
+			first.throttleCtr.throttleValue = 0.75f;
+			Player.Run(0.1f);
+			first.EndRecord();
+			Player.Build(() => second = Joystick());
+			second.Play(0);
+			Player.Run(0.02f);
+			Assert.Equal(0.75f, second.throttleCtr.throttleValue);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
