@@ -187,7 +187,9 @@ static class Driving {
 		speed.disableSpeedName = "disabled";
 		GameObject turn = Button("turnRight", paths[0], 200, 150, 20);
 		turn.collider.isTrigger = true;
-		Add<DirectionTrigger>(turn).dir = CarDir.Right;
+		DirectionTrigger once = Add<DirectionTrigger>(turn);
+		once.dir = CarDir.Right;
+		once.times = 1;
 		GameObject flip = Button("flip", paths[0], 200, -150, 20);
 		flip.collider.isTrigger = true;
 		Add<FlipTrigger>(flip);

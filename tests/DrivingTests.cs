@@ -71,10 +71,12 @@ public class DrivingTests {
 
 	[Fact]
 	public void PathRunsTheRouteWithItsTriggersTogglesSpeedAndAnotherRouteStopsAtItsStart (){
-		string[] lines = Run("path", "pair on;tap startBt;wait 3;show pathCar;tap speedBt;wait 0.1;tap route1;wait 0.1;show pathCar");
+		string[] lines = Run("path", "pair on;tap startBt;wait 3;show pathCar;tap speedBt;wait 0.1;wait 12;tap route1;wait 0.1;show pathCar");
 		Assert.Equal(new[]{ "car: Run 0.50 Left", "car: Run 0.50 Right" }, lines.After("wait 3").Where(l => l.StartsWith("car: Run")));
 		Assert.InRange(lines.Show("pathCar").Number("pos"), 200, 400);
 		Assert.Equal("car: Run 1.00 Right", LastRun(lines.After("wait 0.1")));
+		// The turn counts once: on the third lap it leaves the direction the flip set on the second.
+		Assert.Equal(new[]{ "car: Run 1.00 Left" }, lines.After("wait 12").Where(l => l.StartsWith("car: Run")));
 		Assert.Equal("car: Run 0.00 Keep", LastRun(lines.After("wait 0.1", 2)));
 		Assert.StartsWith("pathCar: active pos (-300.00, -100.00, 0.00)", lines.Show("pathCar", 2));
 	}
