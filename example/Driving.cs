@@ -123,12 +123,12 @@ static class Driving {
 		GameObject root = Obj("fingerMode");
 		Add<EngineCtl>(root);
 		Add<HelpLoader>(root).StateOn = HelpState.Finger;
-		GameObject pad = Button("pad", root, 0, 0, 300);
+		GameObject pad = Button("pad", root, 0, -100, 300);
 		MotorLogic logic = Add<MotorLogic>(pad);
 		logic.maxArea = 100;
 		logic.resetSpeed = 1;
 		logic.resetAngleSpeed = 5;
-		GameObject padBg = Obj("padBg", root);
+		GameObject padBg = Obj("padBg", root, 0, -100);
 		Add<MeshFilter>(padBg).sharedMesh = Quad();
 		FingerBgLogic bg = Add<FingerBgLogic>(padBg);
 		bg.uvAnimation = Add<UvAnimation>(padBg);

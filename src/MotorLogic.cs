@@ -18,7 +18,7 @@ public class MotorLogic : MonoBehaviour {
 	private void OnPress (bool isDown){
 		//UICamera.lastHit.point 相机的方向
 		//点击在指示按钮的前还是后
-		_direct = Mathf.Sign(Vector3.Dot(new Vector3(0,1,0),UICamera.lastHit.point));
+		_direct = Mathf.Sign(Vector3.Dot(new Vector3(0,1,0),transform.InverseTransformPoint(UICamera.lastHit.point)));
 		_manule = isDown;
 	}
 	

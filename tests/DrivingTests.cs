@@ -63,6 +63,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void FingerPadGivesSpeedFromDistanceAndSideFromAngleThenEasesBack (){
+		// The pad sits below the screen's centre: a press above the pad's own centre drives forward.
 		string[] lines = Run("finger", "pair on;press pad 0 50;drag pad 50 50;wait 0.2;drag pad -50 50;wait 0.2;release pad;wait 2");
 		Assert.Equal("car: Run 0.71 Right", LastRun(lines.After("wait 0.2")));
 		Assert.Equal("car: Run 0.71 Left", LastRun(lines.After("wait 0.2", 2)));
