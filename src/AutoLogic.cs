@@ -55,7 +55,7 @@ public class AutoLogic : MonoBehaviour {
 
                 if (isStart)
                 {
-                    MotorControl.speed = isHighSpeed ? 1 : 0.7f;
+                    MotorControl.speed = isHighSpeed ? 1 : 0.5f;
                 }
             }
 

@@ -56,6 +56,7 @@ public class PanelRoot : MonoBehaviour
 		if (!target)
 		{
 			Debug.Log("can't found lastPanel");
+			return;
 		}
 		Active(target);
 	}
