@@ -68,7 +68,7 @@ public class DoNotDestroy : MonoBehaviour
 		{
 			// The battery value is taken from the third '#'-separated field; bad messages keep the
 			// previous value.
-			bettery = float.Parse(msg.Split('#')[2]);
+			bettery = float.Parse(msg.Split('#')[2], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		catch 
 		{

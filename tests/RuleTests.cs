@@ -29,14 +29,22 @@ public class RuleTests : IDisposable {
 		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 	}
 
-	[Fact]
-	public void ARecordSavedUnderACommaDecimalLocaleLoadsAgain (){
+	static void UnderACommaDecimalLocale (Action run){
 		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
 		comma.NumberFormat.NumberDecimalSeparator = ",";
 		comma.NumberFormat.NumberGroupSeparator = ".";
 		CultureInfo culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = comma;
 		try {
+			run();
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	[Fact]
+	public void ARecordSavedUnderACommaDecimalLocaleLoadsAgain (){
+		UnderACommaDecimalLocale(() => {
 			RecordPanel Joystick (){
 				RecordPanel panel = new GameObject("record").AddComponent<RecordPanel>();
 				panel.icon = new GameObject("icon").AddComponent<UISprite>();
@@ -59,9 +67,23 @@ public class RuleTests : IDisposable {
 			second.Play(0);
 			Player.Run(0.02f);
 			Assert.Equal(0.75f, second.throttleCtr.throttleValue);
-		} finally {
-			CultureInfo.CurrentCulture = culture;
-		}
+		});
+	}
+
+	[Fact]
+	public void ALowBatteryWithADecimalPointShowsItsPanelUnderACommaDecimalLocale (){
+		Player.bundles["ok.unity3d"] = () => new GameObject("ok");
+		Player.bundles["betteryEn.unity3d"] = () => new GameObject("betteryEn");
+		DoNotDestroy core = null;
+		Player.Build(() => {
+			new GameObject("PanelRoot").AddComponent<PanelManage>();
+			core = new GameObject("core").AddComponent<DoNotDestroy>();
+		});
+		PanelManage.ShowPanel("ok");
+		Player.Run(0.1f);
+		UnderACommaDecimalLocale(() => core.OnBettery("1#2#12.5"));
+		Player.Run(0.1f);
+		Assert.NotNull(GameObject.Find("PanelRoot/betteryEn(Clone)"));
 	}
 
 	[Fact]
